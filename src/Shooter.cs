@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Shooter : MonoBehaviour {
+	
+	public GameObject Car1;
+	public GameObject Car2;
+	public int whatcar;
+	
+	void Start () {
+
+		// A missing key reads as 0, so Car1 always spawns unless a negative value was saved. From
+		// level 1 both cars spawn at the same spot.
+		if (PlayerPrefs.GetInt("LevelSave") >= 0)
+			{
+				Instantiate (Car1, transform.position+new Vector3(0,0,0), Car1.transform.rotation);
+			}
+		
+		if (PlayerPrefs.GetInt("LevelSave") >= 1)
+			{
+				Instantiate (Car2, transform.position+new Vector3(0,0,0), Car2.transform.rotation);
+			}
+
+	  
+	}
+}
