@@ -50,5 +50,9 @@ static class Play
 	public static IEnumerable<string> Pass (string car, int count) =>
 		Enumerable.Range(1, count).Select(i => "enter " + car + " WayPoint" + i).Prepend("enter " + car + " Finish");
 
+	/// <summary>The player and Bot1..Bot5 pass the waypoint counts given, one digit a bot.</summary>
+	public static IEnumerable<string> Standings (int player, string bots) =>
+		Pass("Player", player).Concat(Enumerable.Range(0, 5).SelectMany(i => Pass("Bot" + (i + 1), bots[i] - '0')));
+
 	public static int Interstitials (string output) => Regex.Matches(output, "interstitial shown").Count;
 }

@@ -41,7 +41,7 @@ public class RaceTests
 	public void ThePlaceComesFromTheWaypointsPassed (int player, string bots, int place)
 	{
 		Load("race");
-		var lines = Pass("Player", player).Concat(Enumerable.Range(0, 5).SelectMany(i => Pass("Bot" + (i + 1), bots[i] - '0')));
+		var lines = Standings(player, bots);
 		Assert.Equal("Position : " + place + "/6", Show(lines.Append("wait 0.02").ToArray())["lab_Position"]);
 	}
 
@@ -54,7 +54,7 @@ public class RaceTests
 	{
 		Run("set Money 100");
 		Load("race");
-		var lines = Pass("Player", 1).Concat(Enumerable.Range(0, 5).SelectMany(i => Pass("Bot" + (i + 1), bots[i] - '0')));
+		var lines = Standings(1, bots);
 		var s = Show(lines.Append("wait 0.02").Concat(Race).Append("wait 0.02").ToArray());
 		Assert.Equal((100 + cash).ToString(), s["Money"]);
 		Assert.Equal(cash.ToString(), s["lab_value_cash"]);
