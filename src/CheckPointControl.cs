@@ -59,6 +59,8 @@ public class CheckPointControl : MonoBehaviour
 				next_point = 0;
 			} else
 			{
+				// Leaving Finish unarmed keeps a second crossing from paying again.
+				next_point = 0;
 				ShowAdmob();
 				// Slows play to 5% instead of stopping it, so the results screen still animates.
 				Time.timeScale = (0.05f);
@@ -86,11 +88,15 @@ public class CheckPointControl : MonoBehaviour
 				FinishSpriteControl.Instance.cash = plus_cash.ToString();
 				string time = ttt;
 				float[] lt = PlayerPrefsX.GetFloatArray("LeaderTimes");
+				// The new time takes the first slower place, and each slower time moves one place down.
+				float new_time = this.time;
 				for (int i = 0; i < lt.Length; i++)
 				{
-					if (lt[i] > this.time)
+					if (lt[i] > new_time)
 					{
-						lt[i] = this.time;
+						float slower = lt[i];
+						lt[i] = new_time;
+						new_time = slower;
 						PlayerPrefsX.SetFloatArray("LeaderTimes", lt);
 					}
 				}

@@ -104,5 +104,6 @@ public class CheckPositionBot : MonoBehaviour
 		// Before any waypoint is counted, poslPos is the car's own transform.
 		this._tform.position = this.poslPos.position;
 		this._tform.rotation = this.poslPos.rotation;
+		this.time_OffRoad = 0.0f;
 	}
 }

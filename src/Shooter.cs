@@ -8,9 +8,8 @@ public class Shooter : MonoBehaviour {
 	
 	void Start () {
 
-		// A missing key reads as 0, so Car1 always spawns unless a negative value was saved. From
-		// level 1 both cars spawn at the same spot.
-		if (PlayerPrefs.GetInt("LevelSave") >= 0)
+		// A missing key reads as 0, so Car1 spawns. From level 1, Car2 spawns in its place.
+		if (PlayerPrefs.GetInt("LevelSave") == 0)
 			{
 				Instantiate (Car1, transform.position+new Vector3(0,0,0), Car1.transform.rotation);
 			}

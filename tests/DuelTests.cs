@@ -27,12 +27,12 @@ public class DuelTests
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(1, true)]
-	public void TheUnlockedCarsSpawn (int levelSave, bool car2)
+	public void TheUnlockedCarSpawns (int levelSave, bool car2)
 	{
 		Run("set LevelSave " + levelSave);
 		Load("duel");
 		var s = Show();
-		Assert.Equal("on", s["Car1(Clone)"]);
+		Assert.Equal(!car2, s.ContainsKey("Car1(Clone)"));
 		Assert.Equal(car2, s.ContainsKey("Car2(Clone)"));
 	}
 

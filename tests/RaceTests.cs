@@ -22,6 +22,8 @@ public class RaceTests
 		Assert.Equal("600", s["Money"]);
 		Assert.Equal("500", s["lab_value_cash"]);
 		Assert.Matches(@"^00:00:\d+$", s["lab_value_time"]);
+		// Crossing the line again after the finish pays nothing more.
+		Assert.Equal("600", Show("enter Player Finish", "wait 0.02")["Money"]);
 	}
 
 	[Fact]
@@ -61,13 +63,12 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void BestTimesGreaterThanTheRaceTimeTakeIt ()
+	public void TheRaceTimeTakesTheFirstSlowerBestTimeAndTheSlowerOnesMoveDown ()
 	{
-		Run("set LeaderTimes 999,0.5");
+		Run("set LeaderTimes 0.5,2,3");
 		Load("race");
 		var times = Show(Race.Prepend("wait 0.98").ToArray())["LeaderTimes"].Split(',').Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
-		Assert.Equal(1f, times[0], 0.001f);
-		Assert.Equal(0.5f, times[1]);
+		Assert.Equal(new[] { 0.5f, 1f, 2f }, times.Select(t => (float)System.Math.Round(t, 3)));
 	}
 
 	[Fact]
@@ -117,6 +118,6 @@ public class RaceTests
 	{
 		Load("race");
 		if (!loaded) GoogleMobileAdsScript._interstitial = null;
-		Assert.Equal(shown, Interstitials(Run(Race)));
+		Assert.Equal(shown, Interstitials(Run(Race.Append("enter Player Finish").ToArray())));
 	}
 }
