@@ -14,7 +14,7 @@ public class CheckPointControl : MonoBehaviour
 	private float time;
 	private float show_t;
 	private int cur_lap;
-	private string ttt;
+	private string time_text;
 	public static GameObject InterstitialBanner;
 	
 	private void Start ()
@@ -39,7 +39,7 @@ public class CheckPointControl : MonoBehaviour
 		ts = TimeSpan.FromSeconds(time);
 		// Milliseconds run 0–999, so the last field can have three digits: 75.25 s shows
 		// "01:15:250".
-		ttt = string.Format("{0:00}:{1:00}:{2:00}", ts.Minutes, ts.Seconds, ts.Milliseconds);
+		time_text = string.Format("{0:00}:{1:00}:{2:00}", ts.Minutes, ts.Seconds, ts.Milliseconds);
 		show_t -= Time.deltaTime;
 		if (show_t <= 0)
 		{
@@ -86,7 +86,7 @@ public class CheckPointControl : MonoBehaviour
 				plcash = plcash + plus_cash;
 				PlayerPrefs.SetInt("Money", plcash);
 				FinishSpriteControl.Instance.cash = plus_cash.ToString();
-				string time = ttt;
+				string time = time_text;
 				float[] lt = PlayerPrefsX.GetFloatArray("LeaderTimes");
 				// The new time takes the first slower place, and each slower time moves one place down.
 				float new_time = this.time;
@@ -100,7 +100,7 @@ public class CheckPointControl : MonoBehaviour
 						PlayerPrefsX.SetFloatArray("LeaderTimes", lt);
 					}
 				}
-				FinishSpriteControl.Instance.time = ttt;
+				FinishSpriteControl.Instance.time = time_text;
 			}
 		}
 		// The last checkpoint is never matched by name. Reaching its index only arms the Finish
@@ -125,7 +125,7 @@ public class CheckPointControl : MonoBehaviour
 		// The split label stays visible for one second.
 		this.show_t = 1.0f;
 		this.lab_time.enabled = true;
-		string text = ttt;
+		string text = time_text;
 		lab_time.text = text;
 	}
 }
