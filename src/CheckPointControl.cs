@@ -63,7 +63,7 @@ public class CheckPointControl : MonoBehaviour
 				next_point = 0;
 				ShowAdmob();
 				// Slows play to 5% instead of stopping it, so the results screen still animates.
-				Time.timeScale = (0.05f);
+				Time.timeScale = 0.05f;
 				this.Finish_sprite.SetActive(true);
 				int plcash = PlayerPrefs.GetInt("Money");
 				if (CheckPosition.Instance.pl_pos == 1)
@@ -86,7 +86,6 @@ public class CheckPointControl : MonoBehaviour
 				plcash = plcash + plus_cash;
 				PlayerPrefs.SetInt("Money", plcash);
 				FinishSpriteControl.Instance.cash = plus_cash.ToString();
-				string time = time_text;
 				float[] lt = PlayerPrefsX.GetFloatArray("LeaderTimes");
 				// The new time takes the first slower place, and each slower time moves one place down.
 				float new_time = this.time;
@@ -125,7 +124,6 @@ public class CheckPointControl : MonoBehaviour
 		// The split label stays visible for one second.
 		this.show_t = 1.0f;
 		this.lab_time.enabled = true;
-		string text = time_text;
-		lab_time.text = text;
+		lab_time.text = time_text;
 	}
 }
