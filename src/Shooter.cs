@@ -11,12 +11,12 @@ public class Shooter : MonoBehaviour {
 		// A missing key reads as 0, so Car1 spawns. From level 1, Car2 spawns in its place.
 		if (PlayerPrefs.GetInt("LevelSave") == 0)
 			{
-				Instantiate (Car1, transform.position+new Vector3(0,0,0), Car1.transform.rotation);
+				Instantiate (Car1, transform.position, Car1.transform.rotation);
 			}
 		
 		if (PlayerPrefs.GetInt("LevelSave") >= 1)
 			{
-				Instantiate (Car2, transform.position+new Vector3(0,0,0), Car2.transform.rotation);
+				Instantiate (Car2, transform.position, Car2.transform.rotation);
 			}
 
 	  
