@@ -53,14 +53,13 @@ public class CheckPointControl : MonoBehaviour
 		// need_lap 3, the race ends on the fourth crossing.
 		if (col.gameObject.tag == "Finish" && this.next_point == this.checkPoints.Length - 1)
 		{
+			// Every counted crossing disarms Finish until the next lap, so one after the race pays nothing.
+			next_point = 0;
 			if (cur_lap < need_lap)
 			{
 				cur_lap++;
-				next_point = 0;
 			} else
 			{
-				// Leaving Finish unarmed keeps a second crossing from paying again.
-				next_point = 0;
 				ShowAdmob();
 				// Slows play to 5% instead of stopping it, so the results screen still animates.
 				Time.timeScale = 0.05f;
